@@ -40,8 +40,8 @@ public static class Scenes
         manager.startImmediately = true;
         manager.dialogue.texts = new[]
         {
-            Line(Characters.Mage, "The realms hide in the dark. Find the lantern."),
-            Line(Characters.Girl, "I go east, then."),
+            Line(Characters.Mage, "Find the lantern."),
+            Line(Characters.Girl, "I go east."),
         };
         manager.dialogueWindow = Make("Window", 0, -4, dialogue);
         manager.bubble = manager.dialogueWindow.AddComponent<Image>();
@@ -55,7 +55,9 @@ public static class Scenes
 
         var player = Make("Player", 0, 0);
         player.tag = "Player";
+        player.layer = LayerMask.NameToLayer("Player");
         var body = player.AddComponent<Rigidbody2D>();
+        body.drag = 10;
         player.AddComponent<BoxCollider2D>();
         var animator = player.AddComponent<Animator>();
         var lamp = Make("Lamp", 0, 0.5f, player).AddComponent<SpriteRenderer>();
@@ -84,7 +86,7 @@ public static class Scenes
         Pickup("LanternPickup", 2, lantern, "White");
         Pickup("BluePickup", 4, lantern, "Blue");
         var sign = Zone("Sign", 6, 0).AddComponent<DialogueTrigger>();
-        sign.dialogue.texts = new[] { Line(Characters.Girl, "A red flame burns on the sign. It takes fire.") };
+        sign.dialogue.texts = new[] { Line(Characters.Girl, "Take the red flame.") };
         var reveal = Make("Reveal", 7, 0).AddComponent<Helper>();
         reveal.objectsToEnable = new[] { Pickup("GreenPickup", 8, lantern, "Green") };
         reveal.objectsToEnable[0].SetActive(false);
@@ -119,18 +121,21 @@ public static class Scenes
         plateB.onTriggerExit.AddListener(() => gate.Input2(false));
 
         var enemy = Make("Enemy", 20, 0);
-        enemy.AddComponent<Rigidbody2D>();
+        enemy.layer = LayerMask.NameToLayer("Enemy");
+        enemy.AddComponent<Rigidbody2D>().drag = 1;
         enemy.AddComponent<BoxCollider2D>();
         var enemyScript = enemy.AddComponent<Enemy>();
         enemyScript.renderer = Make("Sprite", 0, 0, enemy).AddComponent<SpriteRenderer>();
         enemyScript.movementDisabledIn = new[] { LanternColors.Blue };
+        enemyScript.speed = 2;
+        enemyScript.radius = 4;
 
         var dragon = Zone("Dragon", 26, 0);
         dragon.AddComponent<SpriteRenderer>();
         var finale = dragon.AddComponent<TheUltimateFinalSuperScript>();
-        finale.dialogueBeforeDrink.texts = new[] { Line(Characters.Dragon, "Wine light! Pour me a drink, little mage.") };
+        finale.dialogueBeforeDrink.texts = new[] { Line(Characters.Dragon, "Wine! I thirst.") };
         finale.dialogueBeforeDrink.endCallback.AddListener(finale.StartTheUltimateFinalCutScene);
-        finale.dialogueAfterDrink.texts = new[] { Line(Characters.Dragon, "Ahh. The realms are yours.") };
+        finale.dialogueAfterDrink.texts = new[] { Line(Characters.Dragon, "Ahh. Thank you.") };
         finale.dialogueAfterDrink.endCallback.AddListener(finale.LoadCredits);
         var drinking = dragon.AddComponent<Helper>();
         drinking.objectsToEnable = new[] { Make("DrinkingDragon", 26, 1) };
@@ -139,6 +144,7 @@ public static class Scenes
         var prefabs = Make("Prefabs", 0, -20);
         prefabs.SetActive(false);
         var fireball = Make("Fireball", 0, 0, prefabs);
+        fireball.layer = LayerMask.NameToLayer("Fireball");
         var fireballScript = fireball.AddComponent<Fireball>();
         fireballScript.speed = 6;
         fireballScript.sprite = Make("Sprite", 0, 0, fireball).transform;
@@ -147,6 +153,8 @@ public static class Scenes
         fireball.AddComponent<Rigidbody2D>();
         fireball.AddComponent<BoxCollider2D>();
         shooter.fireball = fireball;
+        // As the project's physics settings would: a fireball starts inside the player.
+        Physics2D.IgnoreLayerCollision(player.layer, fireball.layer);
     }
 
     static void Black()

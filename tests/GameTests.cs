@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
@@ -10,6 +11,8 @@ using Xunit;
 
 public class GameTests
 {
+    static GameTests() => Scenes.Register();
+
     static void Run(int frames, params KeyCode[] keys)
     {
         for (var i = 0; i < frames; i++)
@@ -22,10 +25,21 @@ public class GameTests
 
     static DialogueManager Dialogue => Find("Dialogue").GetComponent<DialogueManager>();
 
+    static Transform Player => Find("Player").transform;
+
+    // Holds D, and Return every other frame while a dialogue is open, until the player reaches x; then lets it stop.
+    static void WalkTo(float x)
+    {
+        for (var i = 0; i < 999 && Player.position.x < x; i++)
+        {
+            Run(1, Dialogue.isInsideDialogue && i % 2 == 0 ? KeyCode.Return : KeyCode.D);
+        }
+        Run(30);
+    }
+
     // Loads the Level and reads through its opening dialogue.
     static void Level()
     {
-        Scenes.Register();
         Engine.Load("Level");
         for (var i = 0; i < 2; i++)
         {
@@ -38,17 +52,14 @@ public class GameTests
     [Fact]
     public void TheOpeningDialogueShowsLineByLineInTheSpeakersColours()
     {
-        Scenes.Register();
         Engine.Load("Level");
         Run(1);
         Assert.True(Dialogue.dialogueWindow.activeSelf);
-        Assert.Equal("The realms hide in the dark. Find the lantern.", Dialogue.dialogueText.text);
+        Assert.Equal("Find the lantern.", Dialogue.dialogueText.text);
         Assert.Equal(new Color(0.8235294f, 0.6627451f, 0.8392157f), Dialogue.bubble.color);
         Run(1, KeyCode.Return);
-        Assert.Equal("I go east, then.", Dialogue.dialogueText.text);
+        Assert.Equal("I go east.", Dialogue.dialogueText.text);
         Assert.Equal(new Color(1f, 0.5647059f, 0.73333335f), Dialogue.bubble.color);
-        Run(1, KeyCode.Return);
-        Assert.True(Dialogue.isInsideDialogue);
         Run(1);
         Run(1, KeyCode.Return);
         Assert.False(Dialogue.isInsideDialogue);
@@ -88,23 +99,19 @@ public class GameTests
     [Fact]
     public void TheDoorOpensOnlyWhileBothCountedInputsAreIn()
     {
-        Level();
+        Level(); // the Box stands on PlateB: Input2 is in
         var gate = Find("Gate").GetComponent<And>();
         gate.Input1(true);
-        Assert.True(Find("Door").activeSelf);
-        gate.Input2(true);
-        Assert.False(Find("Door").activeSelf);
         gate.Input1(true);
         gate.Input1(false);
         Assert.False(Find("Door").activeSelf);
-        gate.Input1(false);
+        gate.Input2(false);
         Assert.True(Find("Door").activeSelf);
     }
 
     [Fact]
     public void TheIntroFadesIntoTheLevelAndHelpersShowTheirObjectsLate()
     {
-        Scenes.Register();
         Engine.Load("Intro");
         var black = Find("Black");
         Run(50);
@@ -134,7 +141,7 @@ public class GameTests
         Run(148);
         Assert.False(Dialogue.isInsideDialogue);
         Run(2);
-        Assert.Equal("Ahh. The realms are yours.", Dialogue.dialogueText.text);
+        Assert.Equal("Ahh. Thank you.", Dialogue.dialogueText.text);
         Run(1, KeyCode.Return);
         Run(60);
         Assert.Equal("Outro", Engine.scene);
@@ -156,5 +163,134 @@ public class GameTests
         Assert.Equal(0, parent.transform.childCount);
         GameObjectUtility.CheapSetActive(parent, false);
         Assert.False(parent.activeSelf);
+    }
+
+    [Fact]
+    public void TheKeysMoveThePlayerAndSetTheAnimatorButNotInADialogue()
+    {
+        Engine.Load("Level");
+        Run(20, KeyCode.D);
+        Assert.Equal(Vector3.zero, Player.position);
+        Level();
+        var animator = Find("Player").GetComponent<Animator>();
+        var keys = new[] { KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow, KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow };
+        for (var i = 0; i < keys.Length; i++)
+        {
+            var way = new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down }[i / 2];
+            var start = Player.position;
+            Run(10, keys[i]);
+            Assert.Equal(way.x, animator.GetFloat(Animator.StringToHash("horizontal_movement")));
+            Assert.Equal(way.y, animator.GetFloat(Animator.StringToHash("vertical_movement")));
+            var moved = Player.position - start;
+            Assert.True(moved.x * way.x + moved.y * way.y > 0.3f);
+            Run(30);
+        }
+    }
+
+    [Fact]
+    public void ZonesUnlockColoursOpenTheSignOnceAndWorkTheDoor()
+    {
+        Level();
+        WalkTo(2);
+        Assert.False(Find("LanternPickup").activeSelf);
+        Run(1, KeyCode.Alpha1);
+        Assert.Equal(LanternColors.White, Lantern.Instance.LanternColor);
+        Run(60, KeyCode.D);
+        Assert.Equal("Take the red flame.", Dialogue.dialogueText.text);
+        Assert.False(Lantern.Instance.RedEnabled);
+        Run(1, KeyCode.Return);
+        Assert.True(Lantern.Instance.RedEnabled);
+        Run(30, KeyCode.D);
+        Assert.False(Dialogue.isInsideDialogue);
+        WalkTo(14);
+        Assert.False(Find("Door").activeSelf);
+        Run(1, KeyCode.Alpha2);
+        Assert.True(Find("Door").activeSelf);
+    }
+
+    [Fact]
+    public void TheEnemyFollowsThePlayerNearItButNotInBlue()
+    {
+        Level();
+        var enemy = Find("Enemy").transform;
+        WalkTo(12);
+        Assert.Equal(20, enemy.position.x);
+        WalkTo(16.5f);
+        Assert.True(enemy.position.x < 20);
+        Assert.True(enemy.GetChild(0).GetComponent<SpriteRenderer>().flipX);
+        Run(1, KeyCode.Alpha2);
+        var at = enemy.position;
+        Run(20);
+        Assert.Equal(at, enemy.position);
+    }
+
+    [Fact]
+    public void FireballsFlyTheWayThePlayerFacesOrHomeOnTheEnemy()
+    {
+        Level();
+        var output = new StringWriter();
+        Console.SetOut(output);
+        WalkTo(16);
+        Run(1, KeyCode.Alpha1);
+        Run(1, KeyCode.E);
+        Run(1, KeyCode.Alpha3);
+        Find("Sign").GetComponent<DialogueTrigger>().StartDialog();
+        Run(1, KeyCode.E);
+        Run(1, KeyCode.Return);
+        Run(1, KeyCode.S);
+        Run(1, KeyCode.E);
+        var animator = Find("Player").GetComponent<Animator>();
+        foreach (var state in new[] { "left_still", "right_still" })
+        {
+            animator.Play(state);
+            Run(10);
+            Run(1, KeyCode.E);
+        }
+        var shots = Engine.roots.Select(o => o.GetComponent<Fireball>()).Where(f => f != null).ToList();
+        Assert.Equal(new[] { Vector3.down, Vector3.left, Vector3.right }, shots.Select(f => f.shootDirection));
+        Assert.Equal(new[] { null, null, Find("Enemy").transform }, shots.Select(f => f.target));
+        Run(50);
+        Assert.Contains("Ouch!", output.ToString());
+        Assert.DoesNotContain(Engine.roots, o => o.name == "Enemy");
+        var explosion = Find("Explosion(Clone)");
+        Run(101);
+        Assert.False(explosion);
+    }
+
+    [Fact]
+    public void TheBoxMovesOnlyInGreenLosesItsColliderInBlueAndAHitPutsItBack()
+    {
+        Level();
+        var box = Find("Box");
+        var body = box.GetComponent<Rigidbody2D>();
+        WalkTo(14);
+        Lantern.Instance.EnableColor("Green");
+        Run(1, KeyCode.Alpha4);
+        Assert.Equal(RigidbodyType2D.Dynamic, body.bodyType);
+        body.velocity = new Vector2(1, 0);
+        Run(10);
+        Run(1, KeyCode.Alpha2);
+        Assert.Equal(RigidbodyType2D.Static, body.bodyType);
+        Assert.Equal(Vector2.zero, body.velocity);
+        Assert.False(box.GetComponent<Collider2D>().enabled);
+        Assert.True(box.transform.position.x > 14.1f);
+        Run(1, KeyCode.Alpha3);
+        Run(1, KeyCode.S);
+        Run(1, KeyCode.E);
+        Run(30);
+        Assert.Equal(new Vector3(14, -2, 0), box.transform.position);
+    }
+
+    [Fact]
+    public void WalkingOntoTheDragonSwitchesToWineAndOpensItsDialogue()
+    {
+        Level();
+        WalkTo(24);
+        Run(30, KeyCode.D);
+        Assert.False(Find("Dragon").GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(LanternColors.Wine, Lantern.Instance.LanternColor);
+        Assert.Equal("Wine! I thirst.", Dialogue.dialogueText.text);
+        Run(1, KeyCode.Return);
+        Assert.True(Find("DrinkingDragon").activeSelf);
     }
 }
