@@ -34,9 +34,8 @@ public class Collider2D : Behaviour
 public class BoxCollider2D : Collider2D
 {
     public Vector2 size = new Vector2(1, 1);
-    public Vector2 offset;
 
-    internal Vector2 min => (Vector2)(transform.position + (Vector3)offset) + size * -0.5f;
+    internal Vector2 min => (Vector2)transform.position + size * -0.5f;
 
     internal Vector2 max => min + size;
 }
@@ -123,9 +122,9 @@ public static class Physics2D
         var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         for (var i = 0; i < colliders.Count; i++)
         {
+            var a = colliders[i];
             foreach (var b in colliders.Skip(i + 1))
             {
-                var a = colliders[i];
                 if (!ignored.Contains((a.gameObject.layer, b.gameObject.layer)) &&
                     a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y)
                 {
