@@ -16,8 +16,8 @@ public static class Scenes
 
     static void Intro()
     {
-        Black();
         Make("Helper", 0, 0).AddComponent<Helper>().fadeToLevel = "Level";
+        Black();
     }
 
     static void Outro()

@@ -60,6 +60,12 @@ public class GameTests
         Run(1, KeyCode.Return);
         Assert.Equal("I go east.", Dialogue.dialogueText.text);
         Assert.Equal(new Color(1f, 0.5647059f, 0.73333335f), Dialogue.bubble.color);
+        var next = new Dialogue { texts = new[] { new DialogueLine { text = "Again." } } };
+        Dialogue.dialogue.endCallback.AddListener(() => Dialogue.EnterDialogue(next));
+        Run(1);
+        Run(1, KeyCode.Return);
+        Assert.Equal("Again.", Dialogue.dialogueText.text);
+        Assert.True(Dialogue.dialogueWindow.activeSelf);
         Run(1);
         Run(1, KeyCode.Return);
         Assert.False(Dialogue.isInsideDialogue);

@@ -74,9 +74,10 @@ public class DialogueManager : MonoBehaviour
 
     public void ExitDialogue()
     {
-        dialogue.endCallback?.Invoke();
+        var endCallback = dialogue.endCallback;
         isInsideDialogue = false;
         dialogue = null;
         dialogueWindow.SetActive(false);
+        endCallback?.Invoke();
     }
 }

@@ -19,12 +19,8 @@ public class FadeToBlack : MonoBehaviour
         }
 
         current = this;
-        DontDestroyOnLoad(this);
-    }
-
-    private void Start()
-    {
         renderer = GetComponent<Image>();
+        DontDestroyOnLoad(this);
     }
 
     public void Fade(float time = 1)
